@@ -11,6 +11,7 @@ public class Menu : MonoBehaviour
     [SerializeField] private float transitionTime;
     [SerializeField] private AudioSource music;
     [SerializeField] private AudioSource start;
+    private bool starting;
 
     /// <summary>
     /// Hides and locks the cursor, since the menu is driven only by keys.
@@ -27,10 +28,10 @@ public class Menu : MonoBehaviour
         {
             Application.Quit();
         }
-        // Each Space press starts another transition coroutine, and every one of them loads the
-        // scene when it finishes.
-        if (Input.GetKeyDown(KeyCode.Space))
+        // Only the first Space press starts the transition; the scene loads when it finishes.
+        if (Input.GetKeyDown(KeyCode.Space) & !starting)
         {
+            starting = true;
             StartCoroutine("Game");
         }
     }

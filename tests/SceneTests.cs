@@ -26,9 +26,11 @@ public class SceneTests
         Program.Frames(1, KeyCode.Space);
         Assert.False(Cursor.visible);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
-        Assert.Contains("0.1 transition trigger start\n0.1 start play", output.ToString());
         Assert.Equal(0, Get<AudioSource>("music").volume);
-        Program.Frames(9);
+        Program.Frames(4);
+        Program.Frames(1, KeyCode.Space);
+        Program.Frames(4);
+        Assert.Equal("0.1 transition trigger start\n0.1 start play\n", output.ToString());
         Assert.Same(menu, Program.scene);
         Program.Frames(1);
         Assert.IsType<GameManager>(Program.scene);
